@@ -1,0 +1,4 @@
+namespace welvaRen.Zip
+{
+    public delegate java.util.Enumeration EnumerationMethod();
+}
