@@ -14,7 +14,7 @@ namespace welvaRen.Runtime
 
 		public wr_getObject(string cClassName,string cAllowKey)
 		{
-			lAllow = new welvaRen.Misc.GalsalorCheck().Check(cAllowKey);
+			lAllow = new welvaRen.GalsalorCheck().Check(cAllowKey);
 			if (lAllow)
 			{
 				Assembly assembly1 = Assembly.GetExecutingAssembly();
@@ -25,7 +25,7 @@ namespace welvaRen.Runtime
 
 		public wr_getObject(string cClassName,object[] aPara,string cAllowKey)
 		{
-			lAllow = new welvaRen.Misc.GalsalorCheck().Check(cAllowKey);
+			lAllow = new welvaRen.GalsalorCheck().Check(cAllowKey);
 			if (lAllow)
 			{
 				Assembly assembly1 = Assembly.GetExecutingAssembly();
@@ -105,7 +105,7 @@ namespace welvaRen.Runtime
 		
 		public wr_runObject(string cClassName,string cAllowKey)
 		{
-			lAllow = new welvaRen.Misc.GalsalorCheck().Check(cAllowKey);
+			lAllow = new welvaRen.GalsalorCheck().Check(cAllowKey);
 			if (lAllow)
 			{
 				Assembly assembly1 = Assembly.GetExecutingAssembly();
@@ -115,7 +115,7 @@ namespace welvaRen.Runtime
 
 		public wr_runObject(object _obj,string cAllowKey)
 		{
-			lAllow = new welvaRen.Misc.GalsalorCheck().Check(cAllowKey);
+			lAllow = new welvaRen.GalsalorCheck().Check(cAllowKey);
 			if (lAllow)
 			{
 				_rType = _obj.GetType();
