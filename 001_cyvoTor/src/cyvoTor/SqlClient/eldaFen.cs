@@ -14,6 +14,7 @@ namespace welvaRen.SqlClient
         public eldaFen()
         {
             sqlStatement = new SqlCommand();
+            oConn1 = new SqlConnection();
         }
         public eldaFen(SqlConnection oConn)
         {
