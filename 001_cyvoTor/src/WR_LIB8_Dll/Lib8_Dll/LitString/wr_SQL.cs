@@ -216,7 +216,7 @@ namespace welvaRen.Database
       SqlCommand      sqlCommand1;
       SqlTransaction  sqlTrans1;
       SqlConnection   oSqlConn    = new SqlConnection();
-      oSqlConn.ConnectionString = "workstation id=WRS9;packet size=4096;user id=sa;password=<password>;data source=db-server.example;persist security info=True;initial catalog=Mis1";
+      oSqlConn.ConnectionString = cConnect2;
       int             nRows       = 0;
       int             nRowsTrans  = 0;
       
@@ -259,7 +259,7 @@ namespace welvaRen.Database
         SqlCommand      sqlCommand1;
         SqlTransaction  sqlTrans1;
         SqlConnection   oSqlConn    = new SqlConnection();
-        oSqlConn.ConnectionString   = "workstation id=WRS9;packet size=4096;user id=finance_user;password=<password>;data source=db-server.example;persist security info=True;initial catalog=Mis1";
+        oSqlConn.ConnectionString   = cConnect2;
         int             nRows       = 0;
         int             nRowsTrans  = 0;
       try
