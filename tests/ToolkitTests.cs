@@ -9,6 +9,8 @@ using welvaRen.ThaiFunction;
 using welvaRen.Xml.Serializtion;
 using Xunit;
 
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace welvaRen.Tests
 {
     public class ToolkitTests

@@ -209,12 +209,13 @@ namespace welvaRen.Form
 			foreach(System.Collections.ArrayList aListItem in aItems)
 			{
 				cRet   = aListItem[0].ToString();
+				aRetValue.Clear();
 				for(count=1;count<aListItem.Count;count++)
 				{
 					aRetValue.Add(aListItem[count]);
 				}
+				AddItem(cRet,aRetValue);
 			}
-			AddItem(cRet,aRetValue);
 		}
 
 		public void AddItemDataSet(System.Data.DataTable oData)
@@ -255,6 +256,9 @@ namespace welvaRen.Form
 
 		public void AddItemXml(string cXml)
 		{
+			welvaRen.Datas.DataSet oData = new welvaRen.Datas.DataSet();
+			if (oData.ReadTextXml(cXml))
+				AddItemDataSet(oData.Tables[0]);
 		}
 
 		public System.Collections.ArrayList getResult()

@@ -176,7 +176,16 @@ namespace welvaRen.Form
 		private void ok_Click(object sender, System.EventArgs e)
 		{
 			aDataRet.Clear();
-      Close();
+      if (listDatas.SelectedItems.Count > 0)
+      {
+        string cRet;
+        for (int j = 0; j < listDatas.SelectedItems[0].SubItems.Count; j++)
+        {
+          cRet = listDatas.SelectedItems[0].SubItems[j].Text;
+          aDataRet.Add(cRet);
+        }
+        Close();
+      }
 		}
 
 		private void cancel_Click(object sender, System.EventArgs e)
@@ -192,6 +201,19 @@ namespace welvaRen.Form
 
 		private void Find_Click(object sender, System.EventArgs e)
 		{
+			listDatas.SelectedItems.Clear();
+			foreach(ListViewItem oItem in listDatas.Items)
+			{
+				foreach(ListViewItem.ListViewSubItem oSubItem in oItem.SubItems)
+				{
+					if(oSubItem.Text.IndexOf(key.Text) >= 0)
+					{
+						oItem.Selected = true;
+						oItem.EnsureVisible();
+						return;
+					}
+				}
+			}
 		}
 
 		public void setCaption(string cCaption)
@@ -255,16 +277,23 @@ namespace welvaRen.Form
 			foreach(System.Collections.ArrayList aListItem in aItems)
 			{
 				cRet   = aListItem[0].ToString();
+				aRetValue.Clear();
 				for(count=1;count<aListItem.Count;count++)
 				{
 					aRetValue.Add(aListItem[count]);
 				}
+				AddItem(cRet,aRetValue);
 			}
-			AddItem(cRet,aRetValue);
 		}
 
 		public void AddItemXml(string cXml)
 		{
+			welvaRen.Datas.DataSet oData = new welvaRen.Datas.DataSet();
+			if (oData.ReadTextXml(cXml))
+			{
+				foreach(string[] aRow in oData.getAllRows())
+					AddItem(aRow[0],new System.Collections.ArrayList(aRow).GetRange(1,aRow.Length-1));
+			}
 		}
 
 		public System.Collections.ArrayList getResult()
