@@ -217,16 +217,16 @@ namespace welvaRen.msOffice
 		{
 			Excel.Range oRange = 
 				(Excel.Range)ws.get_Range(this.getCellName(nRow,nCol),this.getCellName(nRow,nCol));
-			if (nTopLineStyle > 0)
+			if (nTopLineStyle >= 0)
 				oRange.Borders[Excel.XlBordersIndex.xlEdgeTop].LineStyle = nTopLineStyle;
 
-			if (nBottomLineStyle > 0)
+			if (nBottomLineStyle >= 0)
 				oRange.Borders[Excel.XlBordersIndex.xlEdgeBottom].LineStyle = nBottomLineStyle;
 			
-			if (nLeftLineStyle > 0)
+			if (nLeftLineStyle >= 0)
 				oRange.Borders[Excel.XlBordersIndex.xlEdgeLeft].LineStyle = nLeftLineStyle;
 			
-			if (nRightLineStyle > 0)
+			if (nRightLineStyle >= 0)
 				oRange.Borders[Excel.XlBordersIndex.xlEdgeRight].LineStyle = nRightLineStyle;
 		}
 
@@ -247,8 +247,8 @@ namespace welvaRen.msOffice
 
 			nClo2 = nCol % 26;
 			nClo1 = (nCol - nClo2) / 26 ;
-			if (nClo1 > 25)
-				nClo1 = 25;
+			if (nClo1 > 26)
+				nClo1 = 26;
 			
             // End 
 
