@@ -1,12 +1,12 @@
 using System;
-using Word;
+using Word = Microsoft.Office.Interop.Word;
 using System.Reflection;
 
 namespace welvaRen.msOffice
 {
     public class WordReplace
     {
-        public void Replace(global::Word.Document oOcject, string cFText, string cRText)
+        public void Replace(Word.Document oOcject, string cFText, string cRText)
         {
             WordReplace2 oRep = new WordReplace2();
             int nLenLi = 200;
@@ -32,6 +32,27 @@ namespace welvaRen.msOffice
                 oRep.Replace(ref oOcject, cFText, cRText);
             }
         }
+
+        /// <summary>
+        /// Replace every cFText by cRText (not over 255 chars)
+        /// </summary>
+        public void ReplaceAll(Word.Document oOcject, string cFText, string cRText)
+        {
+            new WordReplace2().Replace(ref oOcject, cFText, cRText, Word.WdReplace.wdReplaceAll);
+        }
+
+        /// <summary>
+        /// Replace tags by the first row of DataSet XML : column name = tag
+        /// </summary>
+        public void ReplaceXML(Word.Document oOcject, string cXml)
+        {
+            welvaRen.Datas.DataSet oData = new welvaRen.Datas.DataSet();
+            if (oData.ReadTextXml(cXml))
+            {
+                foreach (System.Data.DataColumn oCol in oData.Tables[0].Columns)
+                    Replace(oOcject, oCol.ColumnName, oData.Rows(oCol.ColumnName));
+            }
+        }
     }
 
     public class WordReplace2
@@ -49,10 +70,18 @@ namespace welvaRen.msOffice
         }
         public void Replace(ref Word.Document oOcject, string FindText, string ReplaceText)
         {
+            Replace(ref oOcject, FindText, ReplaceText, Type.Missing);
+        }
+
+        /// <summary>
+        /// Replace word, oReplace = Word.WdReplace (Type.Missing = once)
+        /// </summary>
+        public void Replace(ref Word.Document oOcject, string FindText, string ReplaceText, object oReplace)
+        {
             try
             {
                 object[] param = { FindText, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, 
-                             Type.Missing, Type.Missing, Type.Missing, ReplaceText, Type.Missing, Type.Missing, 
+                             Type.Missing, Type.Missing, Type.Missing, ReplaceText, oReplace, Type.Missing, 
                              Type.Missing, Type.Missing, Type.Missing };
                 object returnValue = oOcject.Content.Find.GetType().InvokeMember("Execute", 
                                BindingFlags.InvokeMethod, null, oOcject.Content.Find, param);

@@ -3,6 +3,7 @@ using System.IO;
 using System.Threading;
 using Word = Microsoft.Office.Interop.Word;
 using System.Drawing;
+using welvaRen.msOffice;
 
 namespace IxlaNor.msOffice {
     public class msWord {
@@ -181,6 +182,7 @@ namespace IxlaNor.msOffice {
         }
 
         public void ReplaceXML(string cXml) {
+            wrp.ReplaceXML(wdc, cXml);
         }
 
         public void TagPaste(string cTag, bool lOneTime) {

@@ -96,7 +96,7 @@ namespace welvaRen.msOffice
 
 		public void ReplaceXML(string cXml)
 		{
-			
+			wrp.ReplaceXML(wdc,cXml);
 		}
 
 		public void SetTableCell(int nTable,int nRow,int nCol,string uValue)
