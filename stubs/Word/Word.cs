@@ -209,18 +209,21 @@ namespace Microsoft.Office.Interop.Word
             get { return new PageSetup(this); }
         }
 
-        /// <summary>a collapsed range at character position Start: the start of what follows it</summary>
+        /// <summary>a collapsed range at character position Start, the end of a part of the body (a table):
+        /// the start of the paragraph after it, made when there is none</summary>
         public Range Range(ref object Start, ref object End)
         {
             int nStart = Start is int ? (int)Start : 0;
             int nPos = 0;
-            foreach (XmlNode oText in oBody.SelectNodes(".//text()"))
+            XmlNode oPart = oBody.LastChild;
+            foreach (XmlNode oChild in oBody.ChildNodes)
             {
-                if (nPos >= nStart) return new Range(this, oText, 0, 0);
-                nPos += oText.Value.Length;
+                nPos += oChild.InnerText.Length;
+                if (nPos >= nStart) { oPart = oChild; break; }
             }
-            XmlNode oEnd = oBody.AppendChild(oXml.CreateElement("p")).AppendChild(oXml.CreateTextNode(""));
-            return new Range(this, oEnd, 0, 0);
+            XmlNode oPara = oPart.NextSibling != null && oPart.NextSibling.Name == "p" ? oPart.NextSibling : oBody.InsertAfter(oXml.CreateElement("p"), oPart);
+            XmlNode oText = oPara.FirstChild as XmlText ?? oPara.PrependChild(oXml.CreateTextNode(""));
+            return new Range(this, oText, 0, 0);
         }
 
         public void Protect(WdProtectionType Type, ref object NoReset, ref object Password, ref object UseIRM, ref object EnforceStyleLock)
@@ -528,7 +531,7 @@ namespace Microsoft.Office.Interop.Word
         /// <summary>NumRows empty rows below the selected cell's row</summary>
         public void InsertRowsBelow(ref object NumRows)
         {
-            XmlNode oRow = oRange.Element.SelectSingleNode("ancestor-or-self::tr");
+            XmlNode oRow = oRange.Element.SelectSingleNode("ancestor-or-self::tr[1]");
             for (int i = 0; i < (int)NumRows; i++)
                 Rows.AddRow(oRange.oDoc, oRow, oRow.NextSibling);
         }
@@ -783,7 +786,7 @@ namespace Microsoft.Office.Interop.Word
         {
             XmlNodeList aRows = oTable.SelectNodes("tr|tbody/tr");
             XmlNode oBefore = BeforeRow is Row ? ((Row)BeforeRow).oRow
-                : BeforeRow is Cell ? ((Cell)BeforeRow).Range.oNode.SelectSingleNode("ancestor::tr") : null;
+                : BeforeRow is Cell ? ((Cell)BeforeRow).Range.oNode.SelectSingleNode("ancestor::tr[1]") : null;
             return new Row(oDoc, AddRow(oDoc, oBefore ?? aRows[aRows.Count - 1], oBefore));
         }
 
