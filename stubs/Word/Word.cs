@@ -137,6 +137,15 @@ namespace Microsoft.Office.Interop.Word
             oBody = (XmlElement)oXml.SelectSingleNode("//body") ?? oXml.DocumentElement;
         }
 
+        /// <summary>a member of a collection from 1; any other throws, as Word does</summary>
+        internal static XmlNode Member(XmlNodeList aNodes, int nIndex)
+        {
+            XmlNode oNode = nIndex >= 1 ? aNodes[nIndex - 1] : null;
+            if (oNode == null)
+                throw new COMException("The requested member of the collection does not exist.");
+            return oNode;
+        }
+
         /// <summary>a protected document refuses edits</summary>
         internal void Edit()
         {
@@ -670,7 +679,7 @@ namespace Microsoft.Office.Interop.Word
 
         public Paragraph this[int Index]
         {
-            get { return new Paragraph(new Range(oDoc, oDoc.oBody.SelectNodes(".//p")[Index - 1])); }
+            get { return new Paragraph(new Range(oDoc, Document.Member(oDoc.oBody.SelectNodes(".//p"), Index))); }
         }
 
         /// <summary>non-zero: every paragraph starts a page</summary>
@@ -710,10 +719,7 @@ namespace Microsoft.Office.Interop.Word
         {
             get
             {
-                XmlNode oTable = oIn.SelectNodes("table")[Index - 1];
-                if (oTable == null)
-                    throw new COMException("The requested member of the collection does not exist.");
-                return new Table(oDoc, (XmlElement)oTable);
+                return new Table(oDoc, (XmlElement)Document.Member(oIn.SelectNodes("table"), Index));
             }
         }
     }
@@ -741,10 +747,7 @@ namespace Microsoft.Office.Interop.Word
 
         public Cell Cell(int Row, int Column)
         {
-            XmlNode oCell = Rows[Row].oRow.SelectNodes("td|th")[Column - 1];
-            if (oCell == null)
-                throw new COMException("The requested member of the collection does not exist.");
-            return new Cell(new Range(oDoc, oCell));
+            return new Cell(new Range(oDoc, Document.Member(Rows[Row].oRow.SelectNodes("td|th"), Column)));
         }
 
         public void Select()
@@ -774,10 +777,7 @@ namespace Microsoft.Office.Interop.Word
         {
             get
             {
-                XmlNode oRow = oTable.SelectNodes("tr|tbody/tr")[Index - 1];
-                if (oRow == null)
-                    throw new COMException("The requested member of the collection does not exist.");
-                return new Row(oDoc, oRow);
+                return new Row(oDoc, Document.Member(oTable.SelectNodes("tr|tbody/tr"), Index));
             }
         }
 
