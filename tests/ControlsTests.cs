@@ -18,12 +18,15 @@ namespace welvaRen.Tests
             oSet.Tables[0].Columns.Add("name");
             oSet.Tables[0].Rows.Add("03", "ลำพูน");
             oWr.AddItemsFromDataSet(oCombo, oSet, new string[] { "name", "code" });
-            Assert.Equal(new string[] { "01", "02", "ลำ" }, oWr.getAllValue(oCombo, 2));
+            oWr.AddItems(oCombo, "9");
+            Assert.Equal(new string[] { "01", "02", "ลำ", "9" }, oWr.getAllValue(oCombo, 2));
             oWr.AddItemsFromDataSet(oCombo, oSet, true);
             Assert.Equal(new string[] { "03 ลำพูน" }, oWr.getAllValue(oCombo));
             oWr.AddItems(oCombo, new string[] { "01 เชียงใหม่", "02 ลำปาง" });
             oWr.setValue(oCombo, "02");
             Assert.Equal("02", oWr.getValue(oCombo, 2));
+            oCombo.Text = "7";
+            Assert.Equal("7", oWr.getValue(oCombo, 2));
             oWr.setValue(oCombo, 0);
             Assert.Equal("03 ลำพูน", oCombo.Text);
             oWr.DeleteItems(oCombo, "0");

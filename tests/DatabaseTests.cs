@@ -1,3 +1,4 @@
+extern alias wr;
 using System;
 using System.Collections;
 using welvaRen.SqlClient;
@@ -54,6 +55,14 @@ namespace welvaRen.Tests
             ArrayList aRows = oDb.SQLSelectToArrayList("select amount from ef_select order by code");
             Assert.Equal(2.5, ((object[])aRows[0])[0]);
             Assert.Empty(oDb.SQLSelectToStringArray("select * from no_such_table"));
+            Assert.Empty(oDb.SQLSelectToArrayList("select * from no_such_table"));
+
+            wr::System.Data.SqlClient.SqlConnection oOther = new wr::System.Data.SqlClient.SqlConnection();
+            eldaFen oOtherDb = new eldaFen(oOther);
+            Assert.True(oOtherDb.OpenConnection(cServer, cUser, cPassword, cDatabase));
+            Assert.Single(oDb.SQLSelect(cSelect, oOther, true).Tables);
+            Assert.Equal(0, oOtherDb.SQLStatement("delete from ef_select", true));
+            Assert.Equal(2, oDb.SQLStatement("delete from ef_select", true));
         }
 
         [Fact]

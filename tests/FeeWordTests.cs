@@ -95,6 +95,10 @@ namespace welvaRen.Tests
             Assert.Equal("เรียน " + cLong + " และ แดง", oBody.SelectSingleNode("p").InnerText);
             Assert.Equal("[รูป] [วาง] end", oBody.SelectSingleNode("p[2]").InnerText);
             Assert.Equal("A", oBody.SelectSingleNode("table/tr/td").InnerText);
+
+            oWord = Open(out cFile);
+            Assert.True(oWord.ReplaceAll("[NAME]", cLong));
+            Assert.Equal("เรียน " + cLong + " และ " + cLong, Saved(oWord, cFile).SelectSingleNode("p").InnerText);
         }
 
         [Fact]
@@ -130,7 +134,8 @@ namespace welvaRen.Tests
             IxlaNor.msOffice.msWord oWord = Open(out cFile);
             oWord.setPageBreak();
             oWord.PageSetup(10, 20, 30, 40);
-            Assert.Equal("page-break-before:always;", ((XmlElement)Saved(oWord, cFile).SelectSingleNode("p")).GetAttribute("style"));
+            Assert.Equal("", ((XmlElement)Saved(oWord, cFile).SelectSingleNode("p")).GetAttribute("style"));
+            Assert.Equal("page-break-before:always;", ((XmlElement)Saved(oWord, cFile).SelectSingleNode("p[2]")).GetAttribute("style"));
             Assert.Equal("mso-paper-size:wdPaperA4;margin-top:10pt;margin-left:20pt;margin-bottom:30pt;margin-right:40pt;",
                 ((XmlElement)Saved(oWord, cFile)).GetAttribute("style"));
             oWord.PageSetup(Word.WdPaperSize.wdPaperA5, 1, 2, 3, 4);

@@ -37,7 +37,7 @@ namespace welvaRen.Tests
             oRows.AddSubItem("02");
             oRows.AddSubItem("ข");
             oRows.AddItem();
-            oRows.AddItem(Row("03", "ค"));
+            oRows.AddItem(new ArrayList { "03", "ค", 3 });
             oForm.AddItemSet(oRows.getValue());
             oForm.AddItemXml(cXml);
             oForm.AddItemXml("0");
@@ -48,6 +48,7 @@ namespace welvaRen.Tests
                 new HorizontalAlignment[] { oList.Columns[0].TextAlign, oList.Columns[1].TextAlign, oList.Columns[2].TextAlign });
             Assert.Equal(new string[] { "01", "02", "03", "04", "05" }, new string[] { oList.Items[0].Text, oList.Items[1].Text, oList.Items[2].Text, oList.Items[3].Text, oList.Items[4].Text });
             Assert.Equal("ค", oList.Items[2].SubItems[1].Text);
+            Assert.Equal("3", oList.Items[2].SubItems[2].Text);
             Assert.Equal("จ", oList.Items[4].SubItems[1].Text);
             Assert.Equal("เลือก", oForm.Text);
             return oList;

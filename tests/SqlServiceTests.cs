@@ -35,6 +35,7 @@ namespace welvaRen.Tests
             Assert.Equal("0", oSql.SQLSelect("select * from ws_select where code = 'x'"));
             Assert.Equal("Error: Can't Read Database.", oSql.SQLSelect("select * from no_such_table"));
 
+            Assert.Equal("Error: Can't Read Database.", oSql.SQLSelectRow("select * from no_such_table"));
             Assert.Equal("1~ก", oSql.SQLSelectRow("select * from ws_select order by code"));
             Assert.Equal("ก~1", oSql.SQLSelectRow2("select * from ws_select order by code", "name,code"));
             Assert.Equal("1~ก|2~ข", oSql.SQLSelectRowSet("select * from ws_select order by code"));

@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
+using System.Globalization;
 using System.IO;
+using System.Threading;
 using welvaRen.Datas;
 using welvaRen.Misc;
 using welvaRen.Numeric;
@@ -49,6 +51,13 @@ namespace welvaRen.Tests
             Assert.Equal("(หนึ่งร้อยยี่สิบเอ็ดบาทห้าสิบสตางค์)", oBaht.getBahtText(121.50));
             Assert.Equal("(สิบเอ็ดล้านบาทถ้วน)", oBaht.getBahtText("11000000"));
             Assert.Equal("(หนึ่งบาทถ้วน)", oBaht.getBahtText(1));
+            Assert.Equal("(ห้าสิบสตางค์)", oBaht.getBahtText(0.5));
+            Assert.Equal("(ศูนย์บาทถ้วน)", oBaht.getBahtText(0));
+
+            CultureInfo oCulture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try { Assert.Equal("(หนึ่งร้อยยี่สิบเอ็ดบาทห้าสิบสตางค์)", oBaht.getBahtText(121.50)); }
+            finally { Thread.CurrentThread.CurrentCulture = oCulture; }
         }
 
         [Fact]

@@ -48,7 +48,7 @@ namespace welvaRen.Tests
             oWord.SetVisible(false);
             Assert.True(oWord.Replace("[NAME]", "สมชาย"));
             string cLong = "";
-            for (int i = 0; i < 45; i++) cLong += "ข้อความ" + (i % 10) + "ab";
+            for (int i = 0; i < 45; i++) cLong += " ข้อความ" + (i % 10) + "a";
             Assert.True(oWord.Replace("[LONG]", cLong));
             oWord.ReplaceXML("<NewDataSet><Table><NAME>บ้าน</NAME></Table></NewDataSet>");
             oWord.ReplaceXML("0");
@@ -59,6 +59,7 @@ namespace welvaRen.Tests
             XmlNodeList aPara = oXml.SelectNodes("//body/p");
             Assert.Equal("เรียน สมชาย ที่ [บ้าน]", aPara[0].InnerText);
             Assert.Equal(cLong + " [IMG] end", aPara[1].InnerText);
+            Assert.Equal("", ((XmlElement)aPara[0]).GetAttribute("style"));
             Assert.Contains("page-break-before:always", ((XmlElement)aPara[1]).GetAttribute("style"));
 
             Assert.True(oWord.Open(cFile));

@@ -26,6 +26,11 @@ namespace welvaRen.Tests
             Assert.True(aZip.Length < 200);
             Assert.Equal(0x78, aZip[0]);
             Assert.Equal(cText, oZip.DecompressString(aZip));
+            byte[] aCut = new byte[aZip.Length / 2];
+            Array.Copy(aZip, aCut, aCut.Length);
+            System.Threading.Tasks.Task<byte[]> oCut = System.Threading.Tasks.Task.Run(() => oZip.DecompressByte(aCut));
+            Assert.True(oCut.Wait(10000));
+            Assert.Null(oCut.Result);
 
             byte[] aData = new byte[] { 0, 1, 2, 250, 255, 7, 9, 128, 64 };
             Assert.Equal(aData, oZip.DecompressByte(oZip.CompressByte(aData)));
@@ -89,6 +94,15 @@ namespace welvaRen.Tests
             Assert.True(oZip.UnZipDecrypt(cFile + ".enc", cFile + ".dec", "กุญแจ"));
             Assert.Equal(File.ReadAllText(cFile), File.ReadAllText(cFile + ".dec"));
             Assert.False(oZip.UnZipDecrypt(cFile + ".enc", cFile + ".dec2", "other"));
+
+            welvaRen.Security.wr_Encrypt1 oCrypt = new welvaRen.Security.wr_Encrypt1(cKey);
+            Assert.Equal(0, oCrypt.EncryptBinFile(cFile, cFile + ".enc2", "กุญแจ"));
+            Assert.Equal(0, oCrypt.EncryptBinFile(cFile, cFile + ".enc3", "กุญแจ"));
+            byte[] aEnc = File.ReadAllBytes(cFile + ".enc2");
+            Assert.NotEqual(aEnc, File.ReadAllBytes(cFile + ".enc3"));
+            aEnc[aEnc.Length / 2] ^= 1;
+            File.WriteAllBytes(cFile + ".enc2", aEnc);
+            Assert.NotEqual(0, oCrypt.DecryptBinFile(cFile + ".enc2", cFile + ".dec3", "กุญแจ"));
         }
 
         [Fact]

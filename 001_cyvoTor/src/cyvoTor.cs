@@ -33,7 +33,7 @@ namespace welvaRen
 
 
             disk.Get();
-            return disk["VolumeSerialNumber"].ToString();
+            return Convert.ToString(disk["VolumeSerialNumber"]);
         }
 
         /// <summary>
@@ -209,6 +209,7 @@ namespace welvaRen
         public string[] SerialNo()
         {
             System.Collections.ArrayList disks = new System.Collections.ArrayList();
+            System.Collections.ArrayList aDeviceId = new System.Collections.ArrayList();
 
             System.Management.ManagementObjectSearcher searcher = new System.Management.ManagementObjectSearcher("SELECT * FROM Win32_DiskDrive");
             foreach (System.Management.ManagementObject wmi_HD in searcher.Get())
@@ -216,21 +217,25 @@ namespace welvaRen
                 HardDrive hd = new HardDrive();
                 hd.Model = wmi_HD["Model"].ToString();
                 hd.Type = wmi_HD["InterfaceType"].ToString();
+                hd.SerialNo = "None";
 
                 disks.Add(hd);
+                aDeviceId.Add(wmi_HD["DeviceID"]);
             }
 
             searcher = new System.Management.ManagementObjectSearcher("SELECT * FROM Win32_PhysicalMedia");
             int i = 0;
             foreach (System.Management.ManagementObject wmi_HD in searcher.Get())
             {
+                // the media of a disk drive has the drive's DeviceID as its Tag; optical and tape media have no disk drive
+                i = aDeviceId.IndexOf(wmi_HD["Tag"]);
+                if (i < 0) continue;
                 HardDrive hd = (HardDrive)disks[i];
 
                 if (wmi_HD["SerialNumber"] == null)
                     hd.SerialNo = "None";
                 else
                     hd.SerialNo = wmi_HD["SerialNumber"].ToString();
-                i++;
             }
             string[] disk = new string[disks.Count];
             i = 0;

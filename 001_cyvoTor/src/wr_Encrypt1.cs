@@ -1,12 +1,12 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Security.Cryptography;
-using System.Text;
 
 namespace welvaRen.Security
 {
     /// <summary>
-    /// Encrypt and decrypt binary file (AES, key from cKey)
+    /// Encrypt and decrypt binary file (AES with HMAC, keys from cKey)
     /// </summary>
     public class wr_Encrypt1
     {
@@ -47,13 +47,46 @@ namespace welvaRen.Security
 
             try
             {
-                byte[] aKey = Encoding.UTF8.GetBytes(cKey);
-                Aes oAes = Aes.Create();
-                oAes.Key = SHA256.Create().ComputeHash(aKey);
-                oAes.IV = MD5.Create().ComputeHash(aKey);
-                ICryptoTransform oCrypt = lEncrypt ? oAes.CreateEncryptor() : oAes.CreateDecryptor();
+                // the file: salt (16), IV (16), the AES data, then HMAC-SHA256 (32) of all before it;
+                // the AES and HMAC keys come from cKey by PBKDF2 with the salt
                 byte[] aData = File.ReadAllBytes(cSFile);
-                File.WriteAllBytes(cDFile, oCrypt.TransformFinalBlock(aData, 0, aData.Length));
+                byte[] aHead = new byte[32];
+                if (lEncrypt)
+                {
+                    using (RandomNumberGenerator oRandom = RandomNumberGenerator.Create()) { oRandom.GetBytes(aHead); }
+                }
+                else
+                {
+                    Buffer.BlockCopy(aData, 0, aHead, 0, 32);
+                }
+                using (Rfc2898DeriveBytes oDerive = new Rfc2898DeriveBytes(cKey, aHead.Take(16).ToArray(), 100000, HashAlgorithmName.SHA256))
+                using (Aes oAes = Aes.Create())
+                using (HMACSHA256 oMac = new HMACSHA256())
+                {
+                    oAes.Key = oDerive.GetBytes(32);
+                    oAes.IV = aHead.Skip(16).ToArray();
+                    oMac.Key = oDerive.GetBytes(32);
+                    if (lEncrypt)
+                    {
+                        using (ICryptoTransform oCrypt = oAes.CreateEncryptor())
+                        {
+                            aData = aHead.Concat(oCrypt.TransformFinalBlock(aData, 0, aData.Length)).ToArray();
+                        }
+                        File.WriteAllBytes(cDFile, aData.Concat(oMac.ComputeHash(aData)).ToArray());
+                    }
+                    else
+                    {
+                        int nLen = aData.Length - 32;
+                        if (!oMac.ComputeHash(aData, 0, nLen).SequenceEqual(aData.Skip(nLen)))
+                        {
+                            throw new CryptographicException("Wrong key or damaged file");
+                        }
+                        using (ICryptoTransform oCrypt = oAes.CreateDecryptor())
+                        {
+                            File.WriteAllBytes(cDFile, oCrypt.TransformFinalBlock(aData, 32, nLen - 32));
+                        }
+                    }
+                }
                 nResult = 0;
             }
             catch

@@ -29,7 +29,7 @@ namespace welvaRen.Xml.Serializtion
                 return null;
             }
 
-            System.Object obj = new System.Object();
+            System.Object obj = null;
             try{
             Assembly assembly = Assembly.GetExecutingAssembly();
             System.Type type = assembly.GetType(cClassName);
@@ -49,7 +49,7 @@ namespace welvaRen.Xml.Serializtion
                 return null;
             }
 
-            System.Object objChild = new System.Object();
+            System.Object objChild = null;
             try
             {
                 System.Xml.Serialization.XmlSerializer reader = new System.Xml.Serialization.XmlSerializer(obj.GetType());
@@ -70,17 +70,17 @@ namespace welvaRen.Xml.Serializtion
                 return null;
             }
 
-            System.Object obj = new System.Object();
+            System.Object obj = null;
             try
             {
                 Assembly assembly = Assembly.GetExecutingAssembly();
                 System.Type type = assembly.GetType(cClassName);
                 System.Xml.Serialization.XmlSerializer reader = new System.Xml.Serialization.XmlSerializer(type);
 
-                System.IO.StreamReader file = new System.IO.StreamReader(cFile);
-
-                obj = reader.Deserialize(file);
-                file.Close();
+                using (System.IO.StreamReader file = new System.IO.StreamReader(cFile))
+                {
+                    obj = reader.Deserialize(file);
+                }
             }
             catch { }
             return obj;
@@ -93,15 +93,15 @@ namespace welvaRen.Xml.Serializtion
                 return null;
             }
 
-            System.Object objChild = new System.Object();
+            System.Object objChild = null;
             try
             {
                 System.Xml.Serialization.XmlSerializer reader = new System.Xml.Serialization.XmlSerializer(obj.GetType());
 
-                System.IO.StreamReader file = new System.IO.StreamReader(cFile);
-
-                objChild = reader.Deserialize(file);
-                file.Close();
+                using (System.IO.StreamReader file = new System.IO.StreamReader(cFile))
+                {
+                    objChild = reader.Deserialize(file);
+                }
             }
             catch { }
             return objChild;
@@ -141,9 +141,10 @@ namespace welvaRen.Xml.Serializtion
             {
 
                 System.Xml.Serialization.XmlSerializer writer = new System.Xml.Serialization.XmlSerializer(obj.GetType());
-                System.IO.StreamWriter file = new System.IO.StreamWriter(cFile);
-                writer.Serialize(file, obj);
-                file.Close();
+                using (System.IO.StreamWriter file = new System.IO.StreamWriter(cFile))
+                {
+                    writer.Serialize(file, obj);
+                }
                 lOk = true;
 
             }

@@ -97,6 +97,10 @@ namespace welvaRen.Zip
                 while (!decompressor.finished())
                 {
                     int count = decompressor.inflate(buf);
+                    if (count == 0 && decompressor.needsInput())
+                    {
+                        return null; // the data is cut short
+                    }
                     bos.write(buf, 0, count);
                 }
             }

@@ -86,7 +86,7 @@ namespace welvaRen.Zip
 
                 inp.close();
 
-                ByteArrayInputStream inBuff = new ByteArrayInputStream(outBuff.buf);
+                ByteArrayInputStream inBuff = new ByteArrayInputStream(outBuff.toByteArray());
                 GZIPInputStream gZIPInput = new GZIPInputStream(inBuff);
 
                 ByteArrayOutputStream outCon = new ByteArrayOutputStream();
@@ -129,9 +129,9 @@ namespace welvaRen.Zip
                     {
                         lOk = true;
                     }
-                    try { System.IO.File.Delete(cZipFile); }
-                    catch { }
                 }
+                try { System.IO.File.Delete(cZipFile); }
+                catch { }
             }
             catch { }
             return lOk;
@@ -154,9 +154,9 @@ namespace welvaRen.Zip
                     {
                         lOk = true;
                     }
-                    try { System.IO.File.Delete(cZipFile); }
-                    catch { }
                 }
+                try { System.IO.File.Delete(cZipFile); }
+                catch { }
             }
             catch { }
             return lOk;

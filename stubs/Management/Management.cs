@@ -163,6 +163,7 @@ namespace System.Management
                         oDisk["Model"] = ReadSys(cDir + "/device/model") ?? cName;
                         oDisk["InterfaceType"] = cLink.Contains("/usb") ? "USB" : cLink.Contains("/ata") ? "IDE" : "SCSI";
                         oDisk["SerialNumber"] = ReadSys(cDir + "/serial") ?? ReadSys(cDir + "/device/serial");
+                        oDisk["DeviceID"] = oDisk["Tag"] = "/dev/" + cName;
                         oResult.aObjects.Add(oDisk);
                     }
                     break;

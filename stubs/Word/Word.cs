@@ -19,6 +19,7 @@ namespace Microsoft.Office.Interop.Word
     public enum WdPaperSize { wdPaperLetter = 2, wdPaperA3 = 6, wdPaperA4 = 7, wdPaperA5 = 9 }
     public enum WdRecoveryType { wdPasteDefault = 0, wdSingleCellText = 5 }
     public enum WdReplace { wdReplaceNone = 0, wdReplaceOne = 1, wdReplaceAll = 2 }
+    public enum WdPrintOutRange { wdPrintAllDocument = 0, wdPrintRangeOfPages = 4 }
 
     public class Application
     {
@@ -235,9 +236,17 @@ namespace Microsoft.Office.Interop.Word
             return new Range(this, oText, 0, 0);
         }
 
+        /// <summary>a protected document can't be protected again, as in Word: Unprotect first</summary>
         public void Protect(WdProtectionType Type, ref object NoReset, ref object Password, ref object UseIRM, ref object EnforceStyleLock)
         {
+            if (nProtection != WdProtectionType.wdNoProtection)
+                throw new COMException("This method or property is not available because the document is already protected.");
             nProtection = Type;
+        }
+
+        public void Unprotect(ref object Password)
+        {
+            nProtection = WdProtectionType.wdNoProtection;
         }
 
         public void Activate()
@@ -285,7 +294,8 @@ namespace Microsoft.Office.Interop.Word
             ref object ActivePrinterMacGX, ref object ManualDuplexPrint, ref object PrintZoomColumn, ref object PrintZoomRow,
             ref object PrintZoomPaperWidth, ref object PrintZoomPaperHeight)
         {
-            Console.WriteLine("Printing on " + oApp.ActivePrinter + (Pages is string ? ", pages " + Pages : ""));
+            bool lPages = Range is WdPrintOutRange && (WdPrintOutRange)Range == WdPrintOutRange.wdPrintRangeOfPages;
+            Console.WriteLine("Printing on " + oApp.ActivePrinter + (lPages ? ", pages " + Pages : ""));
             foreach (XmlNode oText in oBody.SelectNodes(".//text()"))
                 if (oText.Value.Trim().Length > 0) Console.WriteLine(oText.Value.Trim());
         }
@@ -343,11 +353,6 @@ namespace Microsoft.Office.Interop.Word
         public ParagraphFormat ParagraphFormat
         {
             get { return new ParagraphFormat(); }
-        }
-
-        public ShapeRange ShapeRange
-        {
-            get { return new ShapeRange(this); }
         }
 
         internal XmlElement Element
@@ -574,12 +579,23 @@ namespace Microsoft.Office.Interop.Word
 
     public class InlineShape
     {
+        private Range oRange;
+
         internal InlineShape(Range oRangeOf)
         {
-            Range = oRangeOf;
+            oRange = oRangeOf;
         }
 
-        public Range Range { get; private set; }
+        /// <summary>gone once converted to a shape, as in Word</summary>
+        public Range Range
+        {
+            get
+            {
+                if (oRange == null)
+                    throw new COMException("Object has been deleted.");
+                return oRange;
+            }
+        }
 
         public float Width
         {
@@ -595,18 +611,33 @@ namespace Microsoft.Office.Interop.Word
         public Shape ConvertToShape()
         {
             Range.oDoc.SetStyle(Range.Element, "position", "absolute");
-            return new Shape(Range);
+            Shape oShape = new Shape(Range);
+            oRange = null;
+            return oShape;
         }
     }
 
     public class Shape
     {
+        private Range oRange;
+
         internal Shape(Range oRangeOf)
         {
+            oRange = oRangeOf;
             WrapFormat = new WrapFormat(oRangeOf);
         }
 
         public WrapFormat WrapFormat { get; private set; }
+
+        public float Top
+        {
+            set { oRange.oDoc.SetStyle(oRange.Element, "top", value + "pt"); }
+        }
+
+        public float Left
+        {
+            set { oRange.oDoc.SetStyle(oRange.Element, "left", value + "pt"); }
+        }
     }
 
     public class WrapFormat
@@ -621,26 +652,6 @@ namespace Microsoft.Office.Interop.Word
         public WdWrapType Type
         {
             set { oRange.oDoc.SetStyle(oRange.Element, "mso-wrap-style", value.ToString()); }
-        }
-    }
-
-    public class ShapeRange
-    {
-        private Range oRange;
-
-        internal ShapeRange(Range oRangeOf)
-        {
-            oRange = oRangeOf;
-        }
-
-        public float Top
-        {
-            set { oRange.oDoc.SetStyle(oRange.Element, "top", value + "pt"); }
-        }
-
-        public float Left
-        {
-            set { oRange.oDoc.SetStyle(oRange.Element, "left", value + "pt"); }
         }
     }
 
@@ -682,14 +693,9 @@ namespace Microsoft.Office.Interop.Word
             get { return new Paragraph(new Range(oDoc, Document.Member(oDoc.oBody.SelectNodes(".//p"), Index))); }
         }
 
-        /// <summary>non-zero: every paragraph starts a page</summary>
-        public int PageBreakBefore
+        public Paragraph Last
         {
-            set
-            {
-                foreach (XmlElement oPara in oDoc.oBody.SelectNodes(".//p"))
-                    oDoc.SetStyle(oPara, "page-break-before", value != 0 ? "always" : null);
-            }
+            get { return this[Count]; }
         }
     }
 
@@ -701,6 +707,12 @@ namespace Microsoft.Office.Interop.Word
         }
 
         public Range Range { get; private set; }
+
+        /// <summary>non-zero: the paragraph starts a page</summary>
+        public int PageBreakBefore
+        {
+            set { Range.oDoc.SetStyle(Range.Element, "page-break-before", value != 0 ? "always" : null); }
+        }
     }
 
     public class Tables
@@ -781,12 +793,13 @@ namespace Microsoft.Office.Interop.Word
             }
         }
 
-        /// <summary>an empty row before BeforeRow (a Row or a Cell), at the end when it is missing</summary>
+        /// <summary>an empty row before BeforeRow, at the end when it is missing; anything but a Row is a type mismatch, as in Word</summary>
         public Row Add(ref object BeforeRow)
         {
             XmlNodeList aRows = oTable.SelectNodes("tr|tbody/tr");
-            XmlNode oBefore = BeforeRow is Row ? ((Row)BeforeRow).oRow
-                : BeforeRow is Cell ? ((Cell)BeforeRow).Range.oNode.SelectSingleNode("ancestor::tr[1]") : null;
+            if (BeforeRow != null && !(BeforeRow is Row) && !(BeforeRow is System.Reflection.Missing))
+                throw new COMException("Type mismatch.", unchecked((int)0x80020005));
+            XmlNode oBefore = BeforeRow is Row ? ((Row)BeforeRow).oRow : null;
             return new Row(oDoc, AddRow(oDoc, oBefore ?? aRows[aRows.Count - 1], oBefore));
         }
 
@@ -827,6 +840,11 @@ namespace Microsoft.Office.Interop.Word
         }
 
         public Range Range { get; private set; }
+
+        public Row Row
+        {
+            get { return new Row(Range.oDoc, Range.oNode.SelectSingleNode("ancestor::tr[1]")); }
+        }
 
         /// <summary>the tables nested in the cell</summary>
         public Tables Tables

@@ -120,12 +120,6 @@ namespace java.io
             oStream = new MemoryStream(nSize);
         }
 
-        /// <summary>the bytes written so far</summary>
-        public sbyte[] buf
-        {
-            get { return toByteArray(); }
-        }
-
         public sbyte[] toByteArray()
         {
             return Bytes.Signed(((MemoryStream)oStream).ToArray());

@@ -62,6 +62,11 @@ namespace java.util.zip
             return oInflater.IsFinished;
         }
 
+        public bool needsInput()
+        {
+            return oInflater.IsNeedingInput;
+        }
+
         public int inflate(sbyte[] aBuf)
         {
             byte[] aOut = new byte[aBuf.Length];

@@ -184,7 +184,7 @@ namespace welvaRen.Controls
 			string cResult = "";
 			if (comboBox.Text.Trim().Length > 0)
 			{
-				cResult = comboBox.Text.Substring(0,keyLength);
+				cResult = comboBox.Text.Substring(0,Math.Min(keyLength,comboBox.Text.Length));
 			}
 
 			return cResult;
@@ -227,7 +227,7 @@ namespace welvaRen.Controls
 				aResult = new string[comboBox.Items.Count];
 				for(int i=0; i < comboBox.Items.Count ; i++)
 				{
-                    aResult[i] = comboBox.Items[i].ToString().Substring(0,keyLength);
+                    aResult[i] = comboBox.Items[i].ToString().Substring(0,Math.Min(keyLength,comboBox.Items[i].ToString().Length));
 				}
 			}
 

@@ -63,7 +63,7 @@ namespace welvaRen.SqlClient
 
             }
 
-            if (closeConnection) { oConn1.Close(); }
+            if (closeConnection) { oConn.Close(); }
             return myDataSet;
         }
         //--------------------------------------
@@ -186,7 +186,7 @@ namespace welvaRen.SqlClient
             ArrayList Result = new ArrayList();
 
             DataSet myDataSet = SQLSelect(cStatement, oConn, closeConnection);
-            for (int i = 0; i < myDataSet.Tables[0].Rows.Count; i++)
+            for (int i = 0; myDataSet.Tables.Count > 0 && i < myDataSet.Tables[0].Rows.Count; i++)
             {
                 Result.Add(myDataSet.Tables[0].Rows[i].ItemArray);
             }

@@ -12,7 +12,7 @@ namespace welvaRen.ThaiFunction
         public string getBahtText(double nNum)
         {
 
-            return getBahtText(nNum.ToString("0.00"));
+            return getBahtText(nNum.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture));
         }
         //------------------------------------------
         public string getBahtText(string nNum)
@@ -21,6 +21,8 @@ namespace welvaRen.ThaiFunction
             string[] numSep = nNum.Split('.');
 
             StrNum = numSep[0];
+            string cSign = StrNum.StartsWith("-") ? "ลบ" : "";
+            StrNum = StrNum.TrimStart('-');
             if (numSep.Length > 1)
             {
                 StrDec = numSep[1];
@@ -75,6 +77,8 @@ namespace welvaRen.ThaiFunction
             PosVal[1] = "สตางค์";
 
             NumString = DigString;
+            // no baht: the satang alone, or zero baht
+            if (NumString.Equals("บาท")) { NumString = StrDec.Length > 0 ? "" : "ศูนย์บาท"; }
 
             DigString = "";
             PosNum = 1;
@@ -120,7 +124,7 @@ namespace welvaRen.ThaiFunction
                 if (NumString.Length > 0) { NumString += "ถ้วน"; }
             }
 
-            NumString = "(" + NumString + ")";
+            NumString = "(" + cSign + NumString + ")";
 
             return NumString;
         }

@@ -23,7 +23,7 @@ namespace welvaRen.msOffice
                         cSub = cRText.Substring(ii);
                         break;
                     }
-                    cSub = cRText.Substring(ii, nLenLi).Trim();
+                    cSub = cRText.Substring(ii, nLenLi);
                 }
                 oRep.Replace(ref oOcject, cFText, cSub);
             }

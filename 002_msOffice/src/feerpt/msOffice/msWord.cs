@@ -94,7 +94,7 @@ namespace IxlaNor.msOffice {
                     wdc.Protect(Word.WdProtectionType.wdAllowOnlyReading, ref oMissing, ref oMissing, ref oMissing, ref oMissing);
                 }
                 else {
-                    wdc.Protect(Word.WdProtectionType.wdNoProtection, ref oMissing, ref oMissing, ref oMissing, ref oMissing);
+                    wdc.Unprotect(ref oMissing);
                 }
             }
             catch { }
@@ -161,7 +161,7 @@ namespace IxlaNor.msOffice {
                     int cNum = 0;
                     string cHold = cData.Substring(0, maxsize);
                     while (cHold.Length >= maxsize) {
-                        wrp.Replace(wdc, cTag, cHold + cTag);
+                        wrp.ReplaceAll(wdc, cTag, cHold + cTag);
                         cNum = cNum + maxsize;
                         if ((cData.Length - cNum) <= maxsize) {
                             cHold = cData.Substring(cNum);
@@ -206,9 +206,10 @@ namespace IxlaNor.msOffice {
                     pic.Width = nW;
                     pic.Height = nH;
                     // Set the image to a floating image 
-                    pic.ConvertToShape().WrapFormat.Type = (Word.WdWrapType)6;
-                    pic.Range.ShapeRange.Top = awd.InchesToPoints(nT);
-                    pic.Range.ShapeRange.Left = awd.InchesToPoints(nL);
+                    Word.Shape shape = pic.ConvertToShape();
+                    shape.WrapFormat.Type = (Word.WdWrapType)6;
+                    shape.Top = awd.InchesToPoints(nT);
+                    shape.Left = awd.InchesToPoints(nL);
                 }
                 catch (Exception ex) { }
             }
@@ -271,7 +272,7 @@ namespace IxlaNor.msOffice {
         }
 
         public void setPageBreak() {
-            wdc.Paragraphs.PageBreakBefore = 1;
+            wdc.Paragraphs.Last.PageBreakBefore = 1;
         }
 
         public void PageSetup(float nTopMg, float nLeftMg, float nBottomMg, float nRightMg) {
@@ -318,7 +319,7 @@ namespace IxlaNor.msOffice {
         }
 
         public void InsertTableRows(int nTable, int nRow, int nCol, int nRows) {
-            object beforeRow = wdc.Tables[nTable].Cell(nRow, nCol);
+            object beforeRow = wdc.Tables[nTable].Cell(nRow, nCol).Row;
             for (int i = 0; i < nRows; i++) {
                 wdc.Tables[nTable].Rows.Add(ref beforeRow);
             }
@@ -543,10 +544,11 @@ namespace IxlaNor.msOffice {
 
         public void PrintPage(string cPage, string prnName, bool lClose) {
             Object nPageNum = cPage;
+            Object nRange = Word.WdPrintOutRange.wdPrintRangeOfPages;
             string lOld = awd.ActivePrinter;
             if (prnName.Length > 0)
                 awd.ActivePrinter = prnName;
-            wdc.PrintOut(ref oRef1, ref oRef1, ref oRef1, ref oRef1, ref oRef1, ref oRef1, ref oRef1, ref oRef1,
+            wdc.PrintOut(ref oRef1, ref oRef1, ref nRange, ref oRef1, ref oRef1, ref oRef1, ref oRef1, ref oRef1,
                   ref nPageNum, ref oRef1, ref oRef1, ref oRef1, ref oRef1, ref oRef1, ref oRef1, ref oRef1, ref oRef1, ref oRef1);
             if (prnName.Length > 0)
                 awd.ActivePrinter = lOld;

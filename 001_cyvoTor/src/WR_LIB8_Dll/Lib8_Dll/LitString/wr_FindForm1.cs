@@ -194,9 +194,9 @@ namespace welvaRen.Form
 		public void AddItem(string cItemName, System.Collections.ArrayList aSubItems)
 		{
 			ListViewItem oItem = new ListViewItem(cItemName);		
-			foreach(string cItem in aSubItems)
+			foreach(object oSubItem in aSubItems)
 			{
-				oItem.SubItems.Add(cItem);		
+				oItem.SubItems.Add(oSubItem.ToString());		
 			}
 			listDatas.Items.Add(oItem);		
 		}

@@ -52,7 +52,7 @@ namespace welvaRen.Database
         
         if(lFlag1)
         {
-          if(dataSet1.Tables[0].Rows.Count >0 )
+          if(dataSet1.Tables.Count >0 && dataSet1.Tables[0].Rows.Count >0 )
           {
              return dataSet1.GetXml();
           }
@@ -94,7 +94,7 @@ namespace welvaRen.Database
 
         if(lFlag1)
         {
-          if(dataSet1.Tables[0].Rows.Count >0 )
+          if(dataSet1.Tables.Count >0 && dataSet1.Tables[0].Rows.Count >0 )
           {
             wr_ArrayParameter oParam = new wr_ArrayParameter();
             oParam.Add(dataSet1.GetXmlSchema());
@@ -132,7 +132,7 @@ namespace welvaRen.Database
 
         if(lFlag1)
         {
-          if(dataSet1.Tables[0].Rows.Count >0 )
+          if(dataSet1.Tables.Count >0 && dataSet1.Tables[0].Rows.Count >0 )
           {
             wr_ArrayParameter oParam = new wr_ArrayParameter();
             oParam.Add(dataSet1.GetXmlSchema());
@@ -161,6 +161,7 @@ namespace welvaRen.Database
       }
       catch
       {
+        sqlConnection1.Close();
       }
       return dataSet1;
     }
@@ -276,6 +277,11 @@ namespace welvaRen.Database
         }
         catch
         {
+          if(oDatas.cRunSelect.Length>0)
+          {
+            oSqlConn.Close();
+            return nRows;
+          }
         }
 
 
@@ -351,6 +357,7 @@ namespace welvaRen.Database
     public string SQLSelectRow(string cSmt)
     {
       DataSet dSet  = this.SQLQuerySet(cSmt);
+      if(dSet.Tables.Count==0) return "Error: Can't Read Database.";
       string ret    = "";
       if(dSet.Tables[0].Rows.Count>0)
       {
@@ -374,6 +381,7 @@ namespace welvaRen.Database
 
       aFields       = cField.Split(',');
       DataSet       dSet    = this.SQLQuerySet(cSmt);
+      if(dSet.Tables.Count==0) return "Error: Can't Read Database.";
       if(dSet.Tables[0].Rows.Count>0)
       {
         
@@ -394,6 +402,7 @@ namespace welvaRen.Database
       string ret = "";
 
       DataSet dSet  = this.SQLQuerySet(cSmt);
+      if(dSet.Tables.Count==0) return "Error: Can't Read Database.";
       for(int j=0;j<dSet.Tables[0].Rows.Count;j++)
       {
         for(int i=0;i<dSet.Tables[0].Columns.Count; i++)
@@ -419,6 +428,7 @@ namespace welvaRen.Database
       string[] aFields = cField.Split(',');
 
       DataSet dSet  = this.SQLQuerySet(cSmt);
+      if(dSet.Tables.Count==0) return "Error: Can't Read Database.";
       for(int j=0;j<dSet.Tables[0].Rows.Count;j++)
       {
         for(int i=0;i<aFields.Length; i++)

@@ -113,7 +113,7 @@ namespace welvaRen.msOffice
 
 		public void InsertTableRows(int nTable,int nRow,int nCol,int nRows)
 		{
-			object ObjMissing = wdc.Tables[nTable].Cell(nRow,nCol);
+			object ObjMissing = wdc.Tables[nTable].Cell(nRow,nCol).Row;
 			for (int nRow_i=0 ; nRow_i < nRows ; nRow_i++)
 				wdc.Tables[nTable].Rows.Add(ref ObjMissing);
 		}
@@ -126,11 +126,11 @@ namespace welvaRen.msOffice
 		}
 
 		/// <summary>
-		/// set page break
+		/// set page break : the last paragraph starts a new page
 		/// </summary>
 		public void setPageBreak()
 		{
-			wdc.Paragraphs.PageBreakBefore = 1;
+			wdc.Paragraphs.Last.PageBreakBefore = 1;
 		}
 
 		/// <summary>
