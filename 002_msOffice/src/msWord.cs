@@ -211,7 +211,7 @@ namespace IxlaNor.msOffice {
                     shape.Top = awd.InchesToPoints(nT);
                     shape.Left = awd.InchesToPoints(nL);
                 }
-                catch (Exception ex) { }
+                catch (Exception) { }
             }
         }
 
@@ -230,7 +230,7 @@ namespace IxlaNor.msOffice {
                         }
                     }
                 }
-                catch (Exception ex) { }
+                catch (Exception) { }
             }
 
         }

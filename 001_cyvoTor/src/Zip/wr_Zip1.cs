@@ -133,7 +133,7 @@ namespace welvaRen.Zip
             int nResultChar = (nTotalChar * 8) / 6;
             if ((nTotalChar % 3) > 0) nResultChar++; //Round number 
 
-            byte b1, b2, b3, b4, b5, b6, b7, b8;
+            byte b1, b2, b3, b4, b5, b6, b7;
             byte[] aResult = new byte[nResultChar];
 
             i = 0;
@@ -170,7 +170,7 @@ namespace welvaRen.Zip
             int i, j;  //Loop counters
             int nTotalChar;
             int nResultChar;
-            byte b1, b2, b3, b4, b5, b6, b7, b8;
+            byte b1, b2, b3, b4, b5, b6, b7;
 
             byte[] aStr = ConvertStringToByteArray(cData);
 

@@ -58,7 +58,7 @@ namespace welvaRen.Zip
                 zf.close();
                 lOk = true;
             }
-            catch (Exception e2)
+            catch (Exception)
             {
                 System.Console.WriteLine("Bug confirmed!");
             }

@@ -105,7 +105,7 @@ namespace welvaRen.Zip
                 gZIPInput.close();
                 lOk = true;
             }
-            catch (ZipException e)
+            catch (ZipException)
             {
             }//try
             return lOk;
