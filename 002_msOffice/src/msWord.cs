@@ -1,20 +1,18 @@
 using System;
 using System.IO;
-using System.Threading;
 using Word = Microsoft.Office.Interop.Word;
-using System.Drawing;
 using welvaRen.msOffice;
 
 namespace IxlaNor.msOffice {
     public class msWord {
-        private Object oRef1;
+        private Object oMissing;
         private Object cFileName;
         private WordReplace wrp;
         private Word.Application awd;
         private Word.Document wdc;
 
         public msWord() {
-            oRef1 = System.Reflection.Missing.Value;
+            oMissing = System.Reflection.Missing.Value;
             cFileName = "";
             wrp = new WordReplace();
             awd = new Word.Application();
@@ -88,7 +86,6 @@ namespace IxlaNor.msOffice {
         }
 
         public void SetReadOnly(bool lRead) {
-            Object oMissing = System.Reflection.Missing.Value;
             try {
                 if (lRead) {
                     wdc.Protect(Word.WdProtectionType.wdAllowOnlyReading, ref oMissing, ref oMissing, ref oMissing, ref oMissing);
@@ -102,12 +99,12 @@ namespace IxlaNor.msOffice {
 
         public bool OpenReadOnly(string cFile) {
             Boolean lReturn = true;
-            Object oFalse = true;
+            Object oReadOnly = true;
             cFileName = cFile;
             try {
-                wdc = awd.Documents.Open(ref cFileName, ref oRef1, ref oFalse, ref oRef1, ref oRef1, ref oRef1,
-                      ref oRef1, ref oRef1, ref oRef1, ref oRef1, ref oRef1, ref oRef1,
-                      ref oRef1, ref oRef1, ref oRef1, ref oRef1);
+                wdc = awd.Documents.Open(ref cFileName, ref oMissing, ref oReadOnly, ref oMissing, ref oMissing, ref oMissing,
+                      ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing,
+                      ref oMissing, ref oMissing, ref oMissing, ref oMissing);
             }
             catch { lReturn = false; }
             return lReturn;
@@ -117,9 +114,9 @@ namespace IxlaNor.msOffice {
             Boolean lReturn = true;
             cFileName = cFile;
             try {
-                wdc = awd.Documents.Open(ref cFileName, ref oRef1, ref oRef1, ref oRef1, ref oRef1, ref oRef1,
-                      ref oRef1, ref oRef1, ref oRef1, ref oRef1, ref oRef1, ref oRef1,
-                      ref oRef1, ref oRef1, ref oRef1, ref oRef1);
+                wdc = awd.Documents.Open(ref cFileName, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing,
+                      ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing,
+                      ref oMissing, ref oMissing, ref oMissing, ref oMissing);
             }
             catch { lReturn = false; }
             return lReturn;
@@ -130,17 +127,17 @@ namespace IxlaNor.msOffice {
             try {
                 int maxsize = 200;
                 if (cData.Length > maxsize) {
-                    int cNum = 0;
+                    int nPos = 0;
                     string cHold = cData.Substring(0, maxsize);
                     while (cHold.Length >= maxsize) {
                         wrp.Replace(wdc, cTag, cHold + cTag);
-                        cNum = cNum + maxsize;
-                        if ((cData.Length - cNum) <= maxsize) {
-                            cHold = cData.Substring(cNum);
+                        nPos = nPos + maxsize;
+                        if ((cData.Length - nPos) <= maxsize) {
+                            cHold = cData.Substring(nPos);
                             break;
                         }
                         else {
-                            cHold = cData.Substring(cNum, maxsize);
+                            cHold = cData.Substring(nPos, maxsize);
                         }
                     }
                     wrp.Replace(wdc, cTag, cHold);
@@ -158,17 +155,17 @@ namespace IxlaNor.msOffice {
             try {
                 int maxsize = 200;
                 if (cData.Length > maxsize) {
-                    int cNum = 0;
+                    int nPos = 0;
                     string cHold = cData.Substring(0, maxsize);
                     while (cHold.Length >= maxsize) {
                         wrp.ReplaceAll(wdc, cTag, cHold + cTag);
-                        cNum = cNum + maxsize;
-                        if ((cData.Length - cNum) <= maxsize) {
-                            cHold = cData.Substring(cNum);
+                        nPos = nPos + maxsize;
+                        if ((cData.Length - nPos) <= maxsize) {
+                            cHold = cData.Substring(nPos);
                             break;
                         }
                         else {
-                            cHold = cData.Substring(cNum, maxsize);
+                            cHold = cData.Substring(nPos, maxsize);
                         }
                     }
                     wrp.ReplaceAll(wdc, cTag, cHold);
@@ -202,7 +199,7 @@ namespace IxlaNor.msOffice {
         public void InsertImageDoc(string cImageFile, int nT, int nL, float nW, float nH) {
             if (File.Exists(cImageFile)) {
                 try {
-                    Word.InlineShape pic = wdc.InlineShapes.AddPicture(cImageFile, ref oRef1, ref oRef1, ref oRef1);
+                    Word.InlineShape pic = wdc.InlineShapes.AddPicture(cImageFile, ref oMissing, ref oMissing, ref oMissing);
                     pic.Width = nW;
                     pic.Height = nH;
                     // Set the image to a floating image 
@@ -222,7 +219,7 @@ namespace IxlaNor.msOffice {
                     foreach (Word.Range range in wdc.Words) {
                         if (range.Text.Trim().Equals(cTag, StringComparison.CurrentCultureIgnoreCase)) {
                             range.Select();
-                            Word.InlineShape pic = awd.Selection.InlineShapes.AddPicture(cImageFile, ref oRef1, ref oRef1, ref oRef1);
+                            Word.InlineShape pic = awd.Selection.InlineShapes.AddPicture(cImageFile, ref oMissing, ref oMissing, ref oMissing);
                             pic.Width = nW;
                             pic.Height = nH;
                             if (lOneTime)
@@ -239,7 +236,7 @@ namespace IxlaNor.msOffice {
             if (File.Exists(cImageFile)) {
                 try {
                     wdc.Tables[nTable].Cell(nRow, nCol).Select();
-                    Word.InlineShape pic = awd.Selection.InlineShapes.AddPicture(cImageFile, ref oRef1, ref oRef1, ref oRef1);
+                    Word.InlineShape pic = awd.Selection.InlineShapes.AddPicture(cImageFile, ref oMissing, ref oMissing, ref oMissing);
                     pic.Width = nW;
                     pic.Height = nH;
                 }
@@ -251,7 +248,7 @@ namespace IxlaNor.msOffice {
             if (File.Exists(cImageFile)) {
                 try {
                     wdc.Tables[nTable1].Cell(nRow1, nCol1).Tables[nTable2].Cell(nRow2, nCol2).Select();
-                    Word.InlineShape pic = awd.Selection.InlineShapes.AddPicture(cImageFile, ref oRef1, ref oRef1, ref oRef1);
+                    Word.InlineShape pic = awd.Selection.InlineShapes.AddPicture(cImageFile, ref oMissing, ref oMissing, ref oMissing);
                     pic.Width = nW;
                     pic.Height = nH;
                 }
@@ -263,7 +260,7 @@ namespace IxlaNor.msOffice {
             if (File.Exists(cImageFile)) {
                 try {
                     wdc.Tables[nTable1].Cell(nRow1, nCol1).Tables[nTable2].Cell(nRow2, nCol2).Tables[nTable3].Cell(nRow3, nCol3).Select();
-                    Word.InlineShape pic = awd.Selection.InlineShapes.AddPicture(cImageFile, ref oRef1, ref oRef1, ref oRef1);
+                    Word.InlineShape pic = awd.Selection.InlineShapes.AddPicture(cImageFile, ref oMissing, ref oMissing, ref oMissing);
                     pic.Width = nW;
                     pic.Height = nH;
                 }
@@ -301,21 +298,21 @@ namespace IxlaNor.msOffice {
         }
 
         public void TableInsertRowsBelow(int nTable, int nRow, int nCol, int nRows) {
-            object nin = nRows;
+            object oRows = nRows;
             wdc.Tables[nTable].Cell(nRow, nCol).Select();
-            awd.Selection.InsertRowsBelow(ref nin);
+            awd.Selection.InsertRowsBelow(ref oRows);
         }
 
         public void TableInsertRowsBelow(int nTable, int nRow, int nCol, int nTable2, int nRow2, int nCol2, int nRows) {
-            object nin = nRows;
+            object oRows = nRows;
             wdc.Tables[nTable].Cell(nRow, nCol).Tables[nTable2].Cell(nRow2, nCol2).Select();
-            awd.Selection.InsertRowsBelow(ref nin);
+            awd.Selection.InsertRowsBelow(ref oRows);
         }
 
         public void TableInsertRowsBelow(int nTable, int nRow, int nCol, int nTable2, int nRow2, int nCol2, int nTable3, int nRow3, int nCol3, int nRows) {
-            object nin = nRows;
+            object oRows = nRows;
             wdc.Tables[nTable].Cell(nRow, nCol).Tables[nTable2].Cell(nRow2, nCol2).Tables[nTable3].Cell(nRow3, nCol3).Select();
-            awd.Selection.InsertRowsBelow(ref nin);
+            awd.Selection.InsertRowsBelow(ref oRows);
         }
 
         public void InsertTableRows(int nTable, int nRow, int nCol, int nRows) {
@@ -344,12 +341,10 @@ namespace IxlaNor.msOffice {
 
         public Boolean CopyRTFTableCell(int nTable, int nRow, int nCol) {
             Boolean lReturn = false;
-            Object rngStart = System.Reflection.Missing.Value;
-            Object rngEnd = wdc.Tables[nTable].Range.End;
-            Word.Range rng = wdc.Range(ref rngEnd, ref rngStart);
+            Object oStart = wdc.Tables[nTable].Range.End;
+            Word.Range rng = wdc.Range(ref oStart, ref oMissing);
             try {
                 wdc.Tables[nTable].Cell(nRow, nCol).Range.Copy();
-                Word.ParagraphFormat pf = wdc.Tables[nTable].Cell(nRow, nCol).Range.ParagraphFormat;
                 rng.PasteAndFormat(Word.WdRecoveryType.wdSingleCellText);
                 rng.Copy();
                 lReturn = true;
@@ -391,7 +386,6 @@ namespace IxlaNor.msOffice {
         public Boolean ChangeThaiFont(string cFont) {
             Boolean lReturn = false;
             try {
-                Object oMissing = System.Reflection.Missing.Value;
                 wdc.Activate();
                 wdc.Select();
                 awd.Selection.FormattedText.Font.Name = cFont;
@@ -407,7 +401,6 @@ namespace IxlaNor.msOffice {
         public Boolean ChangeFont(string cFont) {
             Boolean lReturn = false;
             try {
-                Object oMissing = System.Reflection.Missing.Value;
                 wdc.Activate();
                 wdc.Select();
                 awd.Selection.FormattedText.Font.Name = cFont;
@@ -430,7 +423,7 @@ namespace IxlaNor.msOffice {
                 awd.Selection.FormattedText.Font.Name = "Tahoma";
                 awd.Selection.FormattedText.Font.Name = "TH SarabunPSK";
                 awd.Selection.FormattedText.Font.Name = cFont;
-                awd.Selection.HomeKey(ref oRef1, ref oRef1);
+                awd.Selection.HomeKey(ref oMissing, ref oMissing);
                 lReturn = true;
             }
             catch { }
@@ -445,7 +438,7 @@ namespace IxlaNor.msOffice {
                 awd.Selection.FormattedText.Font.Name = cFont;
                 awd.Selection.FormattedText.Font.Name = "Tahoma";
                 awd.Selection.FormattedText.Font.Name = cFont;
-                awd.Selection.HomeKey(ref oRef1, ref oRef1);
+                awd.Selection.HomeKey(ref oMissing, ref oMissing);
                 lReturn = true;
             }
             catch { }
@@ -485,10 +478,9 @@ namespace IxlaNor.msOffice {
         public Boolean SaveAsPdf(string cFilePdf) {
             Boolean lReturn = false;
             try {
-                Object cFile = cFilePdf;
-                Object cType = 17;  //  wdFormatPDF
-                Object oMissing = System.Reflection.Missing.Value;
-                wdc.SaveAs(ref cFile, ref cType, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing,
+                Object oFile = cFilePdf;
+                Object oFormat = Word.WdSaveFormat.wdFormatPDF;
+                wdc.SaveAs(ref oFile, ref oFormat, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing,
                       ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing);
                 lReturn = true;
             }
@@ -498,7 +490,7 @@ namespace IxlaNor.msOffice {
 
         public void Close(Boolean save) {
             Object saveChanges = save;
-            wdc.Close(ref saveChanges, ref oRef1, ref oRef1);
+            wdc.Close(ref saveChanges, ref oMissing, ref oMissing);
         }
 
         public void PrintPreview() {
@@ -535,8 +527,8 @@ namespace IxlaNor.msOffice {
         }
 
         public void Print(bool lClose) {
-            wdc.PrintOut(ref oRef1, ref oRef1, ref oRef1, ref oRef1, ref oRef1, ref oRef1, ref oRef1, ref oRef1, ref oRef1,
-                  ref oRef1, ref oRef1, ref oRef1, ref oRef1, ref oRef1, ref oRef1, ref oRef1, ref oRef1, ref oRef1);
+            wdc.PrintOut(ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing,
+                  ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing);
             if (lClose) {
                 Close(false);
             }
@@ -545,13 +537,13 @@ namespace IxlaNor.msOffice {
         public void PrintPage(string cPage, string prnName, bool lClose) {
             Object nPageNum = cPage;
             Object nRange = Word.WdPrintOutRange.wdPrintRangeOfPages;
-            string lOld = awd.ActivePrinter;
+            string cOld = awd.ActivePrinter;
             if (prnName.Length > 0)
                 awd.ActivePrinter = prnName;
-            wdc.PrintOut(ref oRef1, ref oRef1, ref nRange, ref oRef1, ref oRef1, ref oRef1, ref oRef1, ref oRef1,
-                  ref nPageNum, ref oRef1, ref oRef1, ref oRef1, ref oRef1, ref oRef1, ref oRef1, ref oRef1, ref oRef1, ref oRef1);
+            wdc.PrintOut(ref oMissing, ref oMissing, ref nRange, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing,
+                  ref nPageNum, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing);
             if (prnName.Length > 0)
-                awd.ActivePrinter = lOld;
+                awd.ActivePrinter = cOld;
             if (lClose) {
                 Close(false);
             }
@@ -562,7 +554,7 @@ namespace IxlaNor.msOffice {
         }
 
         public void Quit() {
-            awd.Quit(ref oRef1, ref oRef1, ref oRef1);
+            awd.Quit(ref oMissing, ref oMissing, ref oMissing);
         }
 
     }

@@ -19,7 +19,9 @@ namespace Microsoft.Office.Interop.Word
     public enum WdPaperSize { wdPaperLetter = 2, wdPaperA3 = 6, wdPaperA4 = 7, wdPaperA5 = 9 }
     public enum WdRecoveryType { wdPasteDefault = 0, wdSingleCellText = 5 }
     public enum WdReplace { wdReplaceNone = 0, wdReplaceOne = 1, wdReplaceAll = 2 }
+    public enum WdFindWrap { wdFindContinue = 1 }
     public enum WdPrintOutRange { wdPrintAllDocument = 0, wdPrintRangeOfPages = 4 }
+    public enum WdSaveFormat { wdFormatPDF = 17 }
 
     public class Application
     {
@@ -350,11 +352,6 @@ namespace Microsoft.Office.Interop.Word
             get { return new Font(this); }
         }
 
-        public ParagraphFormat ParagraphFormat
-        {
-            get { return new ParagraphFormat(); }
-        }
-
         internal XmlElement Element
         {
             get { return (XmlElement)(oNode is XmlText ? oNode.ParentNode : oNode); }
@@ -495,10 +492,6 @@ namespace Microsoft.Office.Interop.Word
         {
             set { oRange.oDoc.SetStyle(oRange.Element, "font-family", value); }
         }
-    }
-
-    public class ParagraphFormat
-    {
     }
 
     public class Selection

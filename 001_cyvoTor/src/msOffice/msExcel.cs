@@ -95,15 +95,15 @@ namespace welvaRen.msOffice
 		/// <summary>
 		/// Excel.Range(Cell1,Cell2).Value2 = var
 		/// </summary>
-		/// <param name="nCell1">cell name from "A1" ... "AA1" ...</param>
-		/// <param name="nCell2">cell name from "A1" ... "AA1" ...</param>
+		/// <param name="cCell1">cell name from "A1" ... "AA1" ...</param>
+		/// <param name="cCell2">cell name from "A1" ... "AA1" ...</param>
 		/// <param name="aRow">array off data from cell1 ... cell2</param>
-		public bool Ranges(string nCell1,string nCell2,object[] aRow)
+		public bool Ranges(string cCell1,string cCell2,object[] aRow)
 		{
 			bool lResult = true;
 			try
 			{
-                ws.get_Range(nCell1 + ":" + nCell2, Type.Missing).Value2 = aRow;
+                ws.get_Range(cCell1 + ":" + cCell2, Type.Missing).Value2 = aRow;
 			}
 			catch
 			{
@@ -115,10 +115,7 @@ namespace welvaRen.msOffice
 
 		public object[,] RangeArray(string cell1,string cell2)
 		{
-			object[,] aRow=null;
-			Excel.Range strP1 = (Excel.Range) ws.get_Range(cell1, cell2);
-			aRow = (object[,]) strP1.get_Value(Excel.XlRangeValueDataType.xlRangeValueDefault );
-			return aRow;
+			return (object[,]) ws.get_Range(cell1, cell2).get_Value(Excel.XlRangeValueDataType.xlRangeValueDefault );
 		}
 
 		/// <summary>
@@ -131,8 +128,8 @@ namespace welvaRen.msOffice
 			string cResult ="";
 			try
 			{
-				Excel.Range ee = (Excel.Range)ws.Cells[nRow, nCol];
-				cResult = ee.Text + "";
+				Excel.Range oCell = (Excel.Range)ws.Cells[nRow, nCol];
+				cResult = oCell.Text + "";
 			}
 			catch
 			{
@@ -216,7 +213,7 @@ namespace welvaRen.msOffice
 			int nLeftLineStyle, int nRightLineStyle)
 		{
 			Excel.Range oRange = 
-				(Excel.Range)ws.get_Range(this.getCellName(nRow,nCol),this.getCellName(nRow,nCol));
+				ws.get_Range(this.getCellName(nRow,nCol),this.getCellName(nRow,nCol));
 			if (nTopLineStyle >= 0)
 				oRange.Borders[Excel.XlBordersIndex.xlEdgeTop].LineStyle = nTopLineStyle;
 
@@ -328,11 +325,10 @@ namespace welvaRen.msOffice
 		/// </summary>
 		public void setPageBreak(int nRow)
 		{
-			string aNum    = "A" + nRow.ToString("0");
-			string bNum    = "A" + nRow.ToString("0");
+			string cCell   = "A" + nRow.ToString("0");
 
-			Excel.Range strP2 = (Excel.Range) ws.get_Range(aNum,bNum);
-            strP2.PageBreak = (int)Excel.XlPageBreak.xlPageBreakManual;
+			Excel.Range oRange = ws.get_Range(cCell,cCell);
+            oRange.PageBreak = (int)Excel.XlPageBreak.xlPageBreakManual;
 
         }
 
@@ -342,8 +338,7 @@ namespace welvaRen.msOffice
 		/// <param name="save">save file</param>
 		public void Close(bool save)
 		{						
-			object IsSave = save;
-			wb.Close(IsSave,Type.Missing,Type.Missing);	
+			wb.Close(save,Type.Missing,Type.Missing);	
 		}
 		
 		/// <summary>

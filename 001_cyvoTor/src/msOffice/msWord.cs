@@ -12,7 +12,7 @@ namespace welvaRen.msOffice
 	{
 		#region parameter
 
-		object oRef1;
+		object oMissing;
 		object cFileName;
 
 		private WordReplace wrp;
@@ -26,7 +26,7 @@ namespace welvaRen.msOffice
 
 		public msWord()
 		{
-			oRef1 = System.Type.Missing;
+			oMissing = System.Type.Missing;
 			cFileName = "";
 			
 			wrp = new WordReplace();
@@ -64,8 +64,8 @@ namespace welvaRen.msOffice
 			cFileName = cFile;
 			try
 			{
-				wdc = awd.Documents.Open(ref cFileName, ref oRef1, ref oRef1, ref oRef1, ref oRef1, ref oRef1, ref oRef1, ref oRef1, ref oRef1, ref oRef1, ref oRef1, ref oRef1, 
-					ref oRef1, ref oRef1, ref oRef1, ref oRef1);
+				wdc = awd.Documents.Open(ref cFileName, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, 
+					ref oMissing, ref oMissing, ref oMissing, ref oMissing);
 			}
 			catch
 			{
@@ -106,16 +106,16 @@ namespace welvaRen.msOffice
 
 		public void TableInsertRowsBelow(int nTable,int nRow,int nCol,int nRows)
 		{
-			object ooRows = nRows;
+			object oRows = nRows;
 			wdc.Tables[nTable].Cell(nRow,nCol).Select();
-			awd.Selection.InsertRowsBelow(ref ooRows);
+			awd.Selection.InsertRowsBelow(ref oRows);
 		}
 
 		public void InsertTableRows(int nTable,int nRow,int nCol,int nRows)
 		{
-			object ObjMissing = wdc.Tables[nTable].Cell(nRow,nCol).Row;
+			object oBeforeRow = wdc.Tables[nTable].Cell(nRow,nCol).Row;
 			for (int nRow_i=0 ; nRow_i < nRows ; nRow_i++)
-				wdc.Tables[nTable].Rows.Add(ref ObjMissing);
+				wdc.Tables[nTable].Rows.Add(ref oBeforeRow);
 		}
 
 		public void DeleteTableRows(int nTable,int nRow,int nCol,int nRows)
@@ -140,7 +140,7 @@ namespace welvaRen.msOffice
 		public void Close(bool save)
 		{						
 			object IsSave = save;
-			wdc.Close(ref IsSave,ref oRef1,ref oRef1);	
+			wdc.Close(ref IsSave,ref oMissing,ref oMissing);	
 		}
 
 		/// <summary>
@@ -157,15 +157,15 @@ namespace welvaRen.msOffice
         /// <param name="lClose">Close word file</param>
 		public void Print(bool lClose)
 		{
-			wdc.PrintOut(ref oRef1,ref oRef1,ref oRef1,ref oRef1,ref oRef1,ref oRef1,ref oRef1,ref oRef1,ref oRef1,ref oRef1,ref oRef1,
-				ref oRef1,ref oRef1,ref oRef1,ref oRef1,ref oRef1,ref oRef1,ref oRef1);
+			wdc.PrintOut(ref oMissing,ref oMissing,ref oMissing,ref oMissing,ref oMissing,ref oMissing,ref oMissing,ref oMissing,ref oMissing,ref oMissing,ref oMissing,
+				ref oMissing,ref oMissing,ref oMissing,ref oMissing,ref oMissing,ref oMissing,ref oMissing);
 			if (lClose)
 				this.Close(false);
 		}
 
 		public void Quit()
 		{
-			awd.Quit(ref oRef1,ref oRef1,ref oRef1);
+			awd.Quit(ref oMissing,ref oMissing,ref oMissing);
 		}
 	
 		#endregion
