@@ -34,11 +34,9 @@ namespace welvaRen.Zip
 
         public byte[] CompressByte(byte[] bData)
         {
-            byte[] bByte = null;
-
             if (!lAllow)
             {
-                return bByte;
+                return null;
             }
 
 
@@ -64,8 +62,7 @@ namespace welvaRen.Zip
             {
                 bos.close();
             }
-            byte[] bByte2 = ConvertSBytetoByte(bos.toByteArray());
-            return bByte2;
+            return ConvertSBytetoByte(bos.toByteArray());
         }
 
         public string DecompressString(byte[] bData)
@@ -76,11 +73,9 @@ namespace welvaRen.Zip
 
         public byte[] DecompressByte(byte[] bData)
         {
-            byte[] bByte = null;
-
             if (!lAllow)
             {
-                return bByte;
+                return null;
             }
 
 
@@ -108,27 +103,22 @@ namespace welvaRen.Zip
             {
                 bos.close();
             }
-            byte[] bByte2 = ConvertSBytetoByte(bos.toByteArray());
-            return bByte2;
+            return ConvertSBytetoByte(bos.toByteArray());
         }
 
         public byte[] ConvertStringToByteArray(string cStr)
         {
-            Encoding encut = Encoding.GetEncoding("Windows-874");
-            byte[] bytes = encut.GetBytes(cStr);
-            return bytes;
+            return Encoding.GetEncoding("Windows-874").GetBytes(cStr);
         }
 
         public string ConvertByteArrayToString(byte[] bByte)
         {
-            string cStr = Encoding.GetEncoding("Windows-874").GetString(bByte);
-            return cStr;
+            return Encoding.GetEncoding("Windows-874").GetString(bByte);
         }
 
         public string ByteArrayToString64(byte[] buffer)
         {
             int i, j;  //Loop counters
-            string strTemp = "";
             int nTotalChar = buffer.Length;
             int nResultChar = (nTotalChar * 8) / 6;
             if ((nTotalChar % 3) > 0) nResultChar++; //Round number 
@@ -161,8 +151,7 @@ namespace welvaRen.Zip
                 j = j + 4;
 
             }
-            strTemp += ConvertByteArrayToString(aResult);
-            return strTemp;
+            return ConvertByteArrayToString(aResult);
         }
 
         public byte[] String64ToByteArray(string cData)

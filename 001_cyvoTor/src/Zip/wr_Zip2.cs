@@ -31,26 +31,24 @@ namespace welvaRen.Zip
             String[] cAry1;
             cAry1 = cFileName.Split('\\');
             String zipEntryName = cAry1[cAry1.Length - 1];
-            cAry1 = zipEntryName.Split('.');
-            String cExt = cAry1[cAry1.Length - 1];
 
-            ZipOutputStream out1 = new ZipOutputStream((FileOutputStream)new FileOutputStream(cZipFile));
+            ZipOutputStream oZipOut = new ZipOutputStream(new FileOutputStream(cZipFile));
             ZipEntry e = new ZipEntry(zipEntryName);
             e.setMethod(ZipEntry.DEFLATED);
-            out1.putNextEntry(e);
+            oZipOut.putNextEntry(e);
 
-            FileInputStream in1 = new FileInputStream(cFileName);
+            FileInputStream oFileIn = new FileInputStream(cFileName);
             sbyte[] buf = new sbyte[1024];
             int len;
-            while ((len = in1.read(buf, 0, buf.Length)) > 0)
+            while ((len = oFileIn.read(buf, 0, buf.Length)) > 0)
             {
-                out1.write(buf, 0, len);
+                oZipOut.write(buf, 0, len);
             }
-            in1.close();
+            oFileIn.close();
 
-            out1.closeEntry();
+            oZipOut.closeEntry();
 
-            out1.close();
+            oZipOut.close();
 
             try
             {

@@ -31,26 +31,26 @@ namespace welvaRen.Zip
             bool lOk = false;
             try
             {
-                ByteArrayOutputStream outBuff2 = new ByteArrayOutputStream();
-                GZIPOutputStream gzipOut = new GZIPOutputStream(outBuff2);
+                ByteArrayOutputStream outBuff = new ByteArrayOutputStream();
+                GZIPOutputStream gzipOut = new GZIPOutputStream(outBuff);
 
 
-                FileInputStream inp2 = new FileInputStream(cSFile);
+                FileInputStream inp = new FileInputStream(cSFile);
 
-                sbyte[] buff2 = new sbyte[DEFAULT_BUFFER_SIZE];
+                sbyte[] buff = new sbyte[DEFAULT_BUFFER_SIZE];
                 int len = 0;
 
-                while ((len = inp2.read(buff2, 0, buff2.Length)) > 0)
+                while ((len = inp.read(buff, 0, buff.Length)) > 0)
                 {
-                    gzipOut.write(buff2, 0, len);
+                    gzipOut.write(buff, 0, len);
                 }
 
-                inp2.close();
+                inp.close();
                 gzipOut.close();
 
-                FileOutputStream outp2 = new FileOutputStream(cDFile);
-                outp2.write(outBuff2.toByteArray());
-                outp2.close();
+                FileOutputStream outp = new FileOutputStream(cDFile);
+                outp.write(outBuff.toByteArray());
+                outp.close();
 
 
 
