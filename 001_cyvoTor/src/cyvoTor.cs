@@ -107,7 +107,6 @@ namespace welvaRen
 
             try
             {
-                string cpuInfo = string.Empty;
                 System.Management.ManagementClass mc = new System.Management.ManagementClass("Win32_Processor");
                 System.Management.ManagementObjectCollection moc = mc.GetInstances();
 
@@ -137,7 +136,6 @@ namespace welvaRen
 
             try
             {
-                string cpuInfo = string.Empty;
                 System.Management.ManagementClass mc = new System.Management.ManagementClass("Win32_Processor");
                 System.Management.ManagementObjectCollection moc = mc.GetInstances();
 

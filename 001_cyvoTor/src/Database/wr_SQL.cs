@@ -32,7 +32,7 @@ namespace welvaRen.Database
     private string SQLQuery(string cSmt)
     {
       string         ret = "0";
-      bool           lFlag1 = false;
+      bool           lRead = false;
       try
       {
         sqlConnection1.Open();
@@ -41,7 +41,7 @@ namespace welvaRen.Database
 	      {
           SqlDataAdapter sqlAdapter1 = new SqlDataAdapter(cSmt,sqlConnection1);
           sqlAdapter1.Fill(dataSet1);
-	        lFlag1 = true;
+	        lRead = true;
 	      }
 	      catch
 	      {
@@ -50,7 +50,7 @@ namespace welvaRen.Database
         sqlConnection1.Close();
         
         
-        if(lFlag1)
+        if(lRead)
         {
           if(dataSet1.Tables.Count >0 && dataSet1.Tables[0].Rows.Count >0 )
           {
@@ -68,7 +68,7 @@ namespace welvaRen.Database
     private string SQLQuerySchema(System.Collections.ArrayList aStmt)
     {
       string         ret = "0";
-      bool           lFlag1 = false;
+      bool           lRead = false;
       DataSet                dataSet1 = new DataSet();
       SqlDataAdapter         sqlAdapter1;
       string cTables = "";
@@ -83,7 +83,7 @@ namespace welvaRen.Database
             sqlAdapter1 = new SqlDataAdapter(aStmt[i].ToString(),sqlConnection1);
             sqlAdapter1.Fill(dataSet1,cTables);
           }
-	        lFlag1 = true;
+	        lRead = true;
 	      }
 	      catch
 	      {
@@ -92,7 +92,7 @@ namespace welvaRen.Database
 
         sqlConnection1.Close();
 
-        if(lFlag1)
+        if(lRead)
         {
           if(dataSet1.Tables.Count >0 && dataSet1.Tables[0].Rows.Count >0 )
           {
@@ -112,7 +112,7 @@ namespace welvaRen.Database
     private string SQLQuerySchema(string cSmt)
     {
       string         ret = "0";
-      bool           lFlag1 = false;
+      bool           lRead = false;
       try
       {
         sqlConnection1.Open();
@@ -121,7 +121,7 @@ namespace welvaRen.Database
 	      {
           SqlDataAdapter         sqlAdapter1  = new SqlDataAdapter(cSmt,sqlConnection1);
           sqlAdapter1.Fill(dataSet1);
-	        lFlag1 = true;
+	        lRead = true;
 	      }
 	      catch
 	      {
@@ -130,7 +130,7 @@ namespace welvaRen.Database
 
         sqlConnection1.Close();
 
-        if(lFlag1)
+        if(lRead)
         {
           if(dataSet1.Tables.Count >0 && dataSet1.Tables[0].Rows.Count >0 )
           {

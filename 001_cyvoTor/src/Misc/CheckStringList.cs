@@ -23,9 +23,9 @@ namespace welvaRen.Misc
 		public CheckStringList(string cKey ,string cList)
 		{
 			lChkFindOK = false;
-			string[] aread=cList.Split('|');
+			string[] aItems=cList.Split('|');
 			
-			foreach (string cData in aread)
+			foreach (string cData in aItems)
 			{
 				if (cKey.Equals(cData))
 				{
@@ -47,9 +47,9 @@ namespace welvaRen.Misc
 		public CheckStringList(string cKey ,string cList,char[] cSplit)
 		{
 			lChkFindOK = false;
-			string[] aread=cList.Split(cSplit);
+			string[] aItems=cList.Split(cSplit);
 			
-			foreach (string cData in aread)
+			foreach (string cData in aItems)
 			{
 				if (cKey.Equals(cData))
 				{

@@ -9,22 +9,22 @@ namespace welvaRen.Misc
 	/// </summary>
 	public class wr_ArrayList
 	{
-		private ArrayList aList1;
+		private ArrayList aList;
 
 		public wr_ArrayList()
 		{
-			aList1 = new ArrayList();
+			aList = new ArrayList();
 		}
 
 		public wr_ArrayList(object oData)
 		{
-			aList1 = new ArrayList();
-			aList1.Add(oData);
+			aList = new ArrayList();
+			aList.Add(oData);
 		}
 
 		public void Add(object oData)
 		{
-			aList1.Add(oData);
+			aList.Add(oData);
 		}
 
 		/// <summary>
@@ -32,7 +32,7 @@ namespace welvaRen.Misc
 		/// </summary>
 		public void Clear()
 		{
-			aList1.Clear();
+			aList.Clear();
 		}
 
 		/// <summary>
@@ -40,7 +40,7 @@ namespace welvaRen.Misc
 		/// </summary>
 		public ArrayList getValue()
 		{
-			return aList1;
+			return aList;
 		}
 	}
 }

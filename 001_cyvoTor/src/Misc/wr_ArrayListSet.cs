@@ -8,13 +8,13 @@ namespace welvaRen.Misc
 	/// </summary>
 	public class wr_ArrayListSet
 	{
-		private ArrayList aList1;
-		private ArrayList aList2;
+		private ArrayList aItems;
+		private ArrayList aSubItems;
 
 		public wr_ArrayListSet()
 		{
-			aList1 = new ArrayList();
-			aList2 = new ArrayList();
+			aItems = new ArrayList();
+			aSubItems = new ArrayList();
 		}
 
 		/// <summary>
@@ -22,7 +22,7 @@ namespace welvaRen.Misc
 		/// </summary>
 		public void AddSubItem(object oData)
 		{
-			aList2.Add(oData);
+			aSubItems.Add(oData);
 		}
 
 		/// <summary>
@@ -32,7 +32,7 @@ namespace welvaRen.Misc
 		/// <param name="aData">An array list of data</param>
 		public void AddItem(ArrayList aData)
 		{
-			aList1.Add(aData);
+			aItems.Add(aData);
 		}
 
 		/// <summary>
@@ -42,12 +42,12 @@ namespace welvaRen.Misc
 		public void AddItem()
 		{
 			ArrayList aData = new ArrayList();
-			foreach(object oItem in aList2)
+			foreach(object oItem in aSubItems)
 			{
 				aData.Add(oItem);
 			}
-			aList1.Add(aData);
-			aList2.Clear();
+			aItems.Add(aData);
+			aSubItems.Clear();
 		}
 
 		/// <summary>
@@ -55,8 +55,8 @@ namespace welvaRen.Misc
 		/// </summary>
 		public void Clear()
 		{
-			aList1.Clear();
-			aList2.Clear();
+			aItems.Clear();
+			aSubItems.Clear();
 		}
 
 		/// <summary>
@@ -64,7 +64,7 @@ namespace welvaRen.Misc
 		/// </summary>
 		public ArrayList getValue()
 		{
-			return aList1;
+			return aItems;
 		}
 	}
 }

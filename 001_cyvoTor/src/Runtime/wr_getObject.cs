@@ -17,8 +17,7 @@ namespace welvaRen.Runtime
 			lAllow = new welvaRen.GalsalorCheck().Check(cAllowKey);
 			if (lAllow)
 			{
-				Assembly assembly1 = Assembly.GetExecutingAssembly();
-				_rType = assembly1.GetType(cClassName);
+				_rType = Assembly.GetExecutingAssembly().GetType(cClassName);
 				_obj = Activator.CreateInstance(_rType);
 			}
 		}
@@ -28,8 +27,7 @@ namespace welvaRen.Runtime
 			lAllow = new welvaRen.GalsalorCheck().Check(cAllowKey);
 			if (lAllow)
 			{
-				Assembly assembly1 = Assembly.GetExecutingAssembly();
-				_rType = assembly1.GetType(cClassName);
+				_rType = Assembly.GetExecutingAssembly().GetType(cClassName);
 				_obj = Activator.CreateInstance(_rType,aPara);
 			}
 		}
@@ -50,8 +48,7 @@ namespace welvaRen.Runtime
 		{
 			try
 			{
-				MethodInfo myclassmethod1 = _rType.GetMethod(cMethodName);
-				return myclassmethod1.Invoke(_obj,null);
+				return _rType.GetMethod(cMethodName).Invoke(_obj,null);
 			}
 			catch
 			{
@@ -63,8 +60,7 @@ namespace welvaRen.Runtime
 		{
 			try
 			{
-				MethodInfo myclassmethod1 = _rType.GetMethod(cMethodName);
-				return myclassmethod1.Invoke(_obj,aPara);
+				return _rType.GetMethod(cMethodName).Invoke(_obj,aPara);
 			}
 			catch
 			{
@@ -76,8 +72,7 @@ namespace welvaRen.Runtime
 		{
 			try
 			{
-				FieldInfo myclassField1 = _rType.GetField(cFieldName);
-				return myclassField1.GetValue(_obj);
+				return _rType.GetField(cFieldName).GetValue(_obj);
 			}
 			catch
 			{
@@ -89,8 +84,7 @@ namespace welvaRen.Runtime
 		{
 			try
 			{
-				FieldInfo myclassField1 = _rType.GetField(cFieldName);
-				myclassField1.SetValue(_obj,oValue);
+				_rType.GetField(cFieldName).SetValue(_obj,oValue);
 			}
 			catch
 			{
@@ -108,8 +102,7 @@ namespace welvaRen.Runtime
 			lAllow = new welvaRen.GalsalorCheck().Check(cAllowKey);
 			if (lAllow)
 			{
-				Assembly assembly1 = Assembly.GetExecutingAssembly();
-				_rType = assembly1.GetType(cClassName);
+				_rType = Assembly.GetExecutingAssembly().GetType(cClassName);
 			}
 		}
 
@@ -136,8 +129,7 @@ namespace welvaRen.Runtime
 		{
 			try
 			{
-				MethodInfo myclassmethod1 = _rType.GetMethod(cMethodName);
-				return myclassmethod1.Invoke(_obj,null);
+				return _rType.GetMethod(cMethodName).Invoke(_obj,null);
 			}
 			catch
 			{
@@ -149,8 +141,7 @@ namespace welvaRen.Runtime
 		{
 			try
 			{
-				MethodInfo myclassmethod1 = _rType.GetMethod(cMethodName);
-				return myclassmethod1.Invoke(_obj,aPara);
+				return _rType.GetMethod(cMethodName).Invoke(_obj,aPara);
 			}
 			catch
 			{
@@ -162,8 +153,7 @@ namespace welvaRen.Runtime
 		{
 			try
 			{
-				FieldInfo myclassField1 = _rType.GetField(cFieldName);
-				return myclassField1.GetValue(_obj);
+				return _rType.GetField(cFieldName).GetValue(_obj);
 			}
 			catch
 			{
@@ -175,8 +165,7 @@ namespace welvaRen.Runtime
 		{
 			try
 			{
-				FieldInfo myclassField1 = _rType.GetField(cFieldName);
-				myclassField1.SetValue(_obj,oValue);
+				_rType.GetField(cFieldName).SetValue(_obj,oValue);
 			}
 			catch
 			{

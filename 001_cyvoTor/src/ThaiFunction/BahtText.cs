@@ -4,7 +4,7 @@ namespace welvaRen.ThaiFunction
 {
     public class BahtText
     {
-        string StrNum, StrDec, DigString, NumString, cStr1, cStr2;
+        string StrNum, StrDec, DigString, NumString;
         string[] PosVal = new string[] { "", "บาท", "สิบ", "ร้อย", "พัน", "หมื่น", "แสน", "ล้าน" };
         string[] NumVal = new string[] { "", "หนึ่ง", "สอง", "สาม", "สี่", "ห้า", "หก", "เจ็ด", "แปด", "เก้า", "เอ็ด", "ยี่" };
         int Counting, PosDig, PosNum;
@@ -15,10 +15,10 @@ namespace welvaRen.ThaiFunction
             return getBahtText(nNum.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture));
         }
         //------------------------------------------
-        public string getBahtText(string nNum)
+        public string getBahtText(string cNum)
         {
             PosVal[1] = "บาท";
-            string[] numSep = nNum.Split('.');
+            string[] numSep = cNum.Split('.');
 
             StrNum = numSep[0];
             string cSign = StrNum.StartsWith("-") ? "ลบ" : "";
@@ -56,16 +56,13 @@ namespace welvaRen.ThaiFunction
 
                 if (PosDig > 0)
                 {
-                    cStr1 = NumVal[PosDig];
-                    cStr2 = PosVal[PosNum];
-                    DigString = cStr1 + cStr2 + DigString;
+                    DigString = NumVal[PosDig] + PosVal[PosNum] + DigString;
                 }
                 else
                 {
                     if (PosNum == 1 || PosNum == 7 || (PosNum == 2 && PosDig == -1))
                     {
-                        cStr1 = PosVal[PosNum];
-                        DigString = cStr1 + DigString;
+                        DigString = PosVal[PosNum] + DigString;
                     }
                 }
 
@@ -101,16 +98,13 @@ namespace welvaRen.ThaiFunction
 
                 if (PosDig > 0)
                 {
-                    cStr1 = NumVal[PosDig];
-                    cStr2 = PosVal[PosNum];
-                    DigString = cStr1 + cStr2 + DigString;
+                    DigString = NumVal[PosDig] + PosVal[PosNum] + DigString;
                 }
                 else
                 {
                     if (PosNum == 1 || PosNum == 7 || (PosNum == 2 && PosDig == -1))
                     {
-                        cStr1 = PosVal[PosNum];
-                        DigString = cStr1 + DigString;
+                        DigString = PosVal[PosNum] + DigString;
                     }
                 }
 

@@ -60,7 +60,7 @@ namespace welvaRen.ThaiFunction
             string cTMonth = aMonthShort[dDate.Month - 1];
             int nTYear = dDate.Year + 543;
             string cTYear = nTYear.ToString();
-            cTDate = cTDay.ToString() + "  " + cTMonth + "  " + cTYear;
+            cTDate = cTDay + "  " + cTMonth + "  " + cTYear;
 
             return cTDate;
         }
@@ -80,7 +80,7 @@ namespace welvaRen.ThaiFunction
             string cTMonth = aMonth[dDate.Month - 1];
             int nTYear = dDate.Year + 543;
             string cTYear = nTYear.ToString();
-            cTDate = cTDay.ToString() + "  " + cTMonth + "  " + cTYear;
+            cTDate = cTDay + "  " + cTMonth + "  " + cTYear;
 
             return cTDate;
         }
@@ -266,7 +266,7 @@ namespace welvaRen.ThaiFunction
         }
         public DateTime CovertSDate2Date(string cSThaiDate)
         {
-            DateTime xDate = new DateTime(1, 1, 1, 0, 0, 0, 0);
+            DateTime xDate = DateTime.MinValue;
             try
             {
                 if (cSThaiDate.Length < 10) { return xDate; }
@@ -338,7 +338,7 @@ namespace welvaRen.ThaiFunction
         }
         public DateTime ConvertLong2Date(string cLongTDate)
         {
-            DateTime xDate = new DateTime(1, 1, 1, 0, 0, 0, 0);
+            DateTime xDate = DateTime.MinValue;
             if (CheckLongThaiDate(cLongTDate))
             {
                 xDate = dDate;
